@@ -13,8 +13,10 @@ static void RunTests()
     // 2048 / 1024.0 = 2, and "0.##" drops the trailing zeros, which gives "2 KB".
     var size = RecoveryItem.FormatSize(2048);
     Assert(size == "2 KB", "size format should be human-readable");
+    Assert(RecoveryItem.FormatSize(512) == "512 B" && RecoveryItem.FormatSize(3145728) == "3 MB" && RecoveryItem.FormatSize(2147483648) == "2 GB", "sizes should pick B, MB and GB units");
     var item = new RecoveryItem { Id = "1", Name = "invoice.PDF", OriginalPath = "/", OutputPath = "/out", Size = 1024 };
     Assert(item.TypeLabel == "PDF", "type label should use uppercase extension");
+    Assert(new RecoveryItem { Name = "README" }.TypeLabel == "FILE", "a name without extension should be labelled FILE");
     Assert(item.SizeLabel == RecoveryItem.FormatSize(1024), "size label should use shared formatter");
     Assert(item.StateLabel == "Found · not verified", "recovered files are not verified");
     var changes = 0;
@@ -24,8 +26,12 @@ static void RunTests()
     item.StateLabel = "PDF · Document";
     Assert(item.StateLabel == "PDF · Document", "setting state should update the visible label");
     Assert(changes == 1, "state changes should notify WPF bindings");
+    item.IsSelected = true;
+    item.IsSelected = true;
+    Assert(item.IsSelected && changes == 2, "selection should notify once per real change");
     Assert(item.Category == "Documents", "PDF should be in the Documents bucket");
     Assert(FileTypes.Category("x.NEF") == "Photos", "category matching should be case-insensitive");
+    Assert(FileTypes.Category("x.exe") == "Other", "unknown extensions should be in Other");
     // Families are addressed by position: 0 photo, 1 document, 2 archive, 3 video, 4 audio.
     Assert(FileTypes.CarveFamilies.Length >= 5, "carver preset families should be exposed");
     Assert(FileTypes.CarveFamilies[0].Contains("webp"), "photo family should include WebP");
@@ -47,6 +53,10 @@ static void RunTests()
     Assert(evt.Event == "progress", "event name");
     Assert(evt.Number("count") == 7, "number conversion");
     Assert(evt.Text("note", "empty") == "empty", "null text fallback");
+    var found = new EngineEvent(JsonSerializer.SerializeToElement(new { verified = true, label = "true", count = "7" }));
+    Assert(found.Number("count", -1) == -1, "a string number should give the fallback");
+    Assert(found.Text("verified") == "true", "non-string text should be raw JSON");
+    Assert(found.Flag("verified") && !found.Flag("label"), "only the literal true should be a flag");
     var request = new EngineRequest("recover", source, "/data", 0, "/out", "id", new[] { "1" }, new[] { "jpg" });
     // A with-expression copies shallowly. The copy shares the same Ids array and gets only a new
     // Types array.

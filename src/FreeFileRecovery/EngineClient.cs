@@ -13,13 +13,14 @@ public sealed record EngineEvent(JsonElement Data)
 {
     public string Event => Text("event");
     /// <summary>
-    /// Non-string values come back as raw JSON text, e.g. 7 gives "7".
+    /// A JSON null gives the fallback; other non-string values come back as raw JSON text, e.g. 7
+    /// gives "7" and true gives "true".
     /// </summary>
-    public string Text(string key, string fallback = "") => Data.TryGetProperty(key, out var value) ? value.ValueKind == JsonValueKind.String ? value.GetString() ?? fallback : value.ToString() : fallback;
+    public string Text(string key, string fallback = "") => Data.TryGetProperty(key, out var value) && value.ValueKind != JsonValueKind.Null ? value.ValueKind == JsonValueKind.String ? value.GetString() ?? fallback : value.GetRawText() : fallback;
     /// <summary>
     /// Only integers that fit in a long are read; 7.5 or "7" give the fallback.
     /// </summary>
-    public long Number(string key, long fallback = 0) => Data.TryGetProperty(key, out var value) && value.TryGetInt64(out var number) ? number : fallback;
+    public long Number(string key, long fallback = 0) => Data.TryGetProperty(key, out var value) && value.ValueKind == JsonValueKind.Number && value.TryGetInt64(out var number) ? number : fallback;
     /// <summary>
     /// Only the literal true counts; "true" or 1 read as false.
     /// </summary>
