@@ -11,8 +11,7 @@ static void Assert(bool condition, string message)
 static void RunTests()
 {
     // 2048 / 1024.0 = 2, and "0.##" drops the trailing zeros, which gives "2 KB".
-    var size = RecoveryItem.FormatSize(2048);
-    Assert(size == "2 KB", "size format should be human-readable");
+    Assert(RecoveryItem.FormatSize(2048) == "2 KB", "size format should be human-readable");
     Assert(RecoveryItem.FormatSize(512) == "512 B" && RecoveryItem.FormatSize(3145728) == "3 MB" && RecoveryItem.FormatSize(2147483648) == "2 GB", "sizes should pick B, MB and GB units");
     var item = new RecoveryItem { Id = "1", Name = "invoice.PDF", OriginalPath = "/", OutputPath = "/out", Size = 1024 };
     Assert(item.TypeLabel == "PDF", "type label should use uppercase extension");
